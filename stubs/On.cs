@@ -12,9 +12,9 @@ namespace On
         public static TOrig Wrap<TOrig>(Delegate hooks, TOrig body) where TOrig : Delegate
         {
             var orig = body;
+            var args = typeof(TOrig).GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
             foreach (var hook in hooks?.GetInvocationList() ?? new Delegate[0])
             {
-                var args = typeof(TOrig).GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
                 var call = Expression.Invoke(Expression.Constant(hook), args.Prepend<Expression>(Expression.Constant(orig, typeof(TOrig))));
                 orig = Expression.Lambda<TOrig>(call, args).Compile();
             }
