@@ -35,7 +35,7 @@ internal class PlayerHooks
     private static void Player_Die(On.Player.orig_Die orig, Player self)
     {
         orig.Invoke(self);
-        if (self.dead && self.room != null && self.room.game.session is StoryGameSession story)
+        if (self.IsCustomSpup() && self.dead && self.room != null && self.room.game.session is StoryGameSession story)
         {
             story.saveState.miscWorldSaveData.GetPupSaveData().pupIsDead = true;
         }

@@ -98,6 +98,8 @@ public class ModTests
     {
         var room = LoadRoom();
         room.Update();
+        Slugcat(room).Die();
+        Assert.False(PupData(room).pupIsDead);
         Pup(room).Die();
         Assert.True(PupData(room).pupIsDead);
         var again = LoadRoom(game: room.game);
@@ -120,9 +122,14 @@ public class ModTests
             Assert.Equal(i == 9 ? new Color(0, 0, 1) : i is > 9 and <= 12 ? Color.white : ExtensionMethods.bodyCol, sprites[i].color);
         pup.Malnourished = true;
         Assert.True(Draw(pup, 1f)[9].color.r > 0f);
+        Assert.All(Draw(Slugcat(room)), s => Assert.Equal(Color.white, s.color));
+    }
+
+    static Player Slugcat(Room room)
+    {
         var other = new AbstractCreature(room.world, StaticWorld.GetCreatureTemplate("Slugcat"), null, default, room.game.GetNewID());
         other.RealizeInRoom();
-        Assert.All(Draw(other.realizedCreature), s => Assert.Equal(Color.white, s.color));
+        return other.realizedCreature;
     }
 
     static FSprite[] Draw(Player player, float malnourished = 0f)
