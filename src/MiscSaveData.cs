@@ -13,16 +13,16 @@ public class SaveDataInfo
 
     public void ToString(ref List<string> unrecognizedSaveStrings)
     {
-        bool isNewDataSpot = false;
+        bool foundEntry = false;
         for (int i = 0; i < unrecognizedSaveStrings.Count; i++)
         {
             if (unrecognizedSaveStrings[i].StartsWith(ExtensionMethods.SAVE_DATA_PREFIX))
             {
-                isNewDataSpot = true;
+                foundEntry = true;
                 unrecognizedSaveStrings[i] = ToString();
             }
         }
-        if (!isNewDataSpot)
+        if (!foundEntry)
             unrecognizedSaveStrings.Add(ToString());
     }
     public override string ToString()
