@@ -29,17 +29,17 @@ public static class JsonData
         }
         if (dataDict.ContainsKey("SpawnCoordinates"))
         {
-            var splitString = ((List<object>)dataDict["SpawnCoordinates"]).ConvertAll(x => x.ToString()).ToArray();
-            if (splitString.Length > 0)
+            var coordinates = ((List<object>)dataDict["SpawnCoordinates"]).ConvertAll(x => x.ToString()).ToArray();
+            if (coordinates.Length > 0)
             {
-                if (float.TryParse(splitString[0], out float spawnX))
+                if (float.TryParse(coordinates[0], out float spawnX))
                 {
                     _spawnPos.x = spawnX;
                 }
             }
-            if (splitString.Length > 1)
+            if (coordinates.Length > 1)
             {
-                if (float.TryParse(splitString[1], out float spawnY))
+                if (float.TryParse(coordinates[1], out float spawnY))
                 {
                     _spawnPos.y = spawnY;
                 }
