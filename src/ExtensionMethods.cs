@@ -8,7 +8,7 @@ namespace CustomSpup;
 public static class ExtensionMethods
 {
     internal const string SAVE_DATA_PREFIX = "_WallMyceliaUniquePup_";
-    internal const string TXT_FILE_NAME = "WallMyceliaPupSpawnData";
+    internal const string JSON_FILE_NAME = "WallMyceliaPupSpawnData";
     public static ConditionalWeakTable<MiscWorldSaveData, SaveDataInfo> SaveData = new();
     public static readonly Color bodyCol = Custom.hexToColor("010101");
     public static readonly Color eyeCol = Custom.hexToColor("0000FF");
@@ -19,7 +19,7 @@ public static class ExtensionMethods
     internal static string FilePath
     {
         get {
-            return AssetManager.ResolveFilePath(TXT_FILE_NAME + $"{Path.DirectorySeparatorChar}" + "WallMyceliaPupSpawnData.json");
+            return AssetManager.ResolveFilePath(JSON_FILE_NAME + $"{Path.DirectorySeparatorChar}" + JSON_FILE_NAME + ".json");
         }
     }
 
